@@ -1,0 +1,21 @@
+using UnityEngine;
+
+namespace Constraction
+{
+    public class FinishZone : MonoBehaviour
+    {
+        public string tag;
+
+        void OnTriggerEnter(Collider other)
+        {
+            Task task = MainController.instance.GetController<MissionController>().currentMission.currentTask;
+
+            if(other.CompareTag(tag) && task is TaskReach)
+            {
+                task.Progress();
+                Debug.Log("Progress");
+                gameObject.SetActive(false);
+            }
+        }
+    }
+}

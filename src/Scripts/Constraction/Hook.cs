@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace Constraction
+{
+    public class Hook : MonoBehaviour
+    {
+        public Transform hookAnchor;
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+using Constraction;
+
+namespace Constraction
+{
+	public class VehicleControl : MonoBehaviour 
+	{
+		public InputController control;
+	}
+
+}
