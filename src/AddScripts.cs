@@ -1,5 +1,6 @@
 using System.Text.RegularExpressions;
 using UnityEngine;
+using Constraction;
 
 public class AddScripts : MonoBehaviour
 {
@@ -41,9 +42,9 @@ public class AddScripts : MonoBehaviour
                     c.convex = true;
                 }
                 meshFilters[i].gameObject.layer = LayerMask.NameToLayer("Destroyer");
-                if (!meshFilters[i].GetComponent<gDestroyObj>())
+                if (!meshFilters[i].GetComponent<Destroyble>())
                 {
-                    gDestroyObj destObj = meshFilters[i].gameObject.AddComponent<gDestroyObj>();
+                    Destroyble destObj = meshFilters[i].gameObject.AddComponent<Destroyble>();
                     destObj.breakObjTag = "Player";
                 }
                 if (!meshFilters[i].GetComponent<Rigidbody>())

@@ -137,7 +137,7 @@ public class BuildingScript : MonoBehaviour
                 }
             }
         }
-        else if (currentStage > _stage)
+        if (currentStage > _stage)
         {
             for (int i = currentStage; i > _stage; i--)
             {

@@ -7,7 +7,7 @@ namespace Constraction
     public class MissionController : Controller
     {
         GUIController gui;
-        NavigationController navigation;
+        NavigationArrow navigation;
 
         public List<MultiMission> missions;
         public MultiMission currentMission;

@@ -115,4 +115,97 @@ namespace Constraction
             NavigationArrow.Instance.gameObject.SetActive(true);
         }
     }
+
+    public class TaskReach : Task
+    {
+        public Transform pointStart;    // where the player's car appears
+        public FinishZone finishZone;   // the zone to reach
+
+        public override void Init()
+        {
+            repeatAmount = 1;
+            finishZone.gameObject.SetActive(true);
+            NavigationArrow.Instance.targetPos = finishZone.transform;
+            NavigationArrow.Instance.gameObject.SetActive(true);
+        }
+    }
+
+    public class TaskPlace : Task
+    {
+        public GrabContainer container;
+        public PlaceZone zone;
+
+        public override void Init()
+        {
+            repeatAmount = 1;
+            container.Init();
+        }
+
+        // the container hangs on the hook by its hookPosition
+        public void SetHookAsParent(Transform hook)
+        {
+            container.transform.SetParent(hook);
+            container.transform.position = container.transform.position + hook.position - container.hookPosition.position;
+        }
+    }
+
+    public class TaskMoveInside : Task
+    {
+        public List<Transform> rocks;
+        public int minAmount;
+
+        public override void Init()
+        {
+            repeatAmount = 1;
+        }
+    }
+
+    public class TaskSmooth : Task
+    {
+        public List<GroundSmooth> groundToSmooth;
+
+        public override void Init()
+        {
+            repeatAmount = groundToSmooth.Count;
+        }
+    }
+
+    public class TaskUnloading : Task
+    {
+        public List<UnloadingZone> unloadingZones;
+
+        public override void Init()
+        {
+            repeatAmount = unloadingZones.Count;
+            foreach (UnloadingZone zone in unloadingZones)
+            {
+                zone.Init();
+            }
+        }
+    }
+
+    public class TaskWelding : Task
+    {
+    }
+
+    // the mission's opening view: the camera shows the target, then the player's car appears
+    public class TaskLookAt : Task
+    {
+        public Transform target;
+        public float time;
+
+        public override void Init()
+        {
+            repeatAmount = 1;
+            Camera.main.GetComponent<RCCCameraOrbit>().target = target;
+            Invoke("EndLook", time);
+        }
+
+        void EndLook()
+        {
+            MainController.instance.GetController<PlayerController>().SpawnCar(
+                MainController.instance.GetController<MissionController>().currentMission.startPosition);
+            Progress();
+        }
+    }
 }

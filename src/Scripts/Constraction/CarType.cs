@@ -1,0 +1,11 @@
+namespace Constraction
+{
+    public enum CarType
+    {
+        Excavator,
+        ExcavatorQuarry,
+        PileDriver,
+        AutoCraneWithSphere,
+        Track
+    }
+}

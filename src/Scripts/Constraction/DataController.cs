@@ -1,0 +1,7 @@
+namespace Constraction
+{
+    public class DataController : Controller
+    {
+        public int currentMission;  // index of the mission to play
+    }
+}

@@ -1,0 +1,6 @@
+namespace Constraction
+{
+    public class ScreenLose : GUIScreen
+    {
+    }
+}
