@@ -7,21 +7,55 @@ using Constraction;
 using UnityEngine;
 using UnityEngine.UI;
 
-static class Program
+// The game's frame as the scene holds it: MainController with its controllers, the GUI screens,
+// the navigation arrow and the main camera with the car camera scripts
+public class Frame
 {
-    static MissionController missions;
-    static GUIController gui;
+    public readonly MissionController missions;
+    public readonly PlayerController player;
+    public readonly GUIController gui;
+    public readonly ScreenMissionText briefing;
+    public readonly ScreenControl control;
+    public readonly NavigationArrow arrow;
+    public readonly Camera camera;
+
+    public Frame(Transform scene)
+    {
+        MainController main = Program.Add<MainController>("MainController", scene);
+        missions = Program.Add<MissionController>("MissionController", main);
+        player = Program.Add<PlayerController>("PlayerController", main);
+        Program.Add<DataController>("DataController", main);
+        arrow = Program.Add<NavigationArrow>("NavigationArrow", main);
+        gui = Program.Add<GUIController>("GUIController", main);
+        briefing = Program.Add<ScreenMissionText>("ScreenMissionText", gui);
+        briefing.missionName = Program.Add<Text>("Name", briefing);
+        briefing.slideText = Program.Add<Text>("Slide", briefing);
+        control = Program.Add<ScreenControl>("ScreenControl", gui);
+        control.driveControls = Program.Add("DriveControls", control);
+        control.workControls = Program.Add("WorkControls", control);
+        gui.screens = new List<GUIScreen> { briefing, control, Program.Add<ScreenVictory>("ScreenVictory", gui), Program.Add<ScreenLose>("ScreenLose", gui) };
+
+        camera = Program.Add<Camera>("Main Camera", scene);
+        camera.tag = "MainCamera";
+        camera.gameObject.AddComponent<RCCCarCamera>();
+        camera.gameObject.AddComponent<RCCCameraOrbit>();
+    }
+}
+
+public static class Program
+{
+    static Frame frame;
     static Task reported;
     static bool finished;
 
-    static GameObject Add(string name, Component parent)
+    public static GameObject Add(string name, Component parent)
     {
         GameObject go = new GameObject(name);
         go.transform.SetParent(parent.transform);
         return go;
     }
 
-    static T Add<T>(string name, Component parent) where T : Component, new()
+    public static T Add<T>(string name, Component parent) where T : Component, new()
     {
         return Add(name, parent).AddComponent<T>();
     }
@@ -30,26 +64,9 @@ static class Program
     {
         Transform scene = new GameObject("Scene").transform;
         scene.gameObject.SetActive(false);
-
-        // the game's frame
-        MainController main = Add<MainController>("MainController", scene);
-        missions = Add<MissionController>("MissionController", main);
-        PlayerController player = Add<PlayerController>("PlayerController", main);
-        Add<DataController>("DataController", main).currentMission = 0;
-        Add<NavigationArrow>("NavigationArrow", main);
-        gui = Add<GUIController>("GUIController", main);
-        ScreenMissionText briefing = Add<ScreenMissionText>("ScreenMissionText", gui);
-        briefing.missionName = Add<Text>("Name", briefing);
-        briefing.slideText = Add<Text>("Slide", briefing);
-        ScreenControl control = Add<ScreenControl>("ScreenControl", gui);
-        control.driveControls = Add("DriveControls", control);
-        control.workControls = Add("WorkControls", control);
-        gui.screens = new List<GUIScreen> { briefing, control, Add<ScreenVictory>("ScreenVictory", gui), Add<ScreenLose>("ScreenLose", gui) };
-
-        Camera camera = Add<Camera>("Main Camera", scene);
-        camera.tag = "MainCamera";
-        camera.gameObject.AddComponent<RCCCarCamera>();
-        camera.gameObject.AddComponent<RCCCameraOrbit>();
+        frame = new Frame(scene);
+        MissionController missions = frame.missions;
+        ScreenMissionText briefing = frame.briefing;
 
         // the excavator, its scoop opened and closed by the right joystick
         Vehicle excavator = Add<Vehicle>("Excavator", scene);
@@ -65,7 +82,7 @@ static class Program
             part = scoop.transform, speedAngle = 90, current_axis = MovingPart.axisOfRotation.axis_x,
             isLimited = true, minAngle = 0, maxAngle = 60, limitCondition = 10,
             InputAxesName = "Vertical_Right", PartName = "Scoop" } };
-        player.cars = new List<Vehicle> { excavator };
+        frame.player.cars = new List<Vehicle> { excavator };
 
         // the truck to load
         Transform truck = Add("Truck", scene).transform;
@@ -112,7 +129,7 @@ static class Program
         Play(0.1f);
 
         // switches to work mode, puts the scoop over the truck and opens and closes it, twice
-        player.SwitchCarWorkingMode();
+        frame.player.SwitchCarWorkingMode();
         container.zone.gameObject.SendMessage("OnTriggerEnter", scoopCollider);
         for (int i = 0; i < 2; i++)
         {
@@ -134,7 +151,7 @@ static class Program
         for (float t = 0; t < seconds - 0.01f; t += 0.1f)
         {
             Engine.Frame(0.1f);
-            Task task = missions.currentMission.currentTask;
+            Task task = frame.missions.currentMission.currentTask;
             if (reported != null && !finished && (task != reported || task.repeatAmount <= 0))
             {
                 finished = true;
@@ -147,7 +164,7 @@ static class Program
                 Console.WriteLine("Task started: " + task.name);
             }
         }
-        foreach (GUIScreen screen in gui.screens)
+        foreach (GUIScreen screen in frame.gui.screens)
         {
             if (screen.gameObject.activeSelf && (screen is ScreenVictory || screen is ScreenLose))
             {

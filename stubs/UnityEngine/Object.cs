@@ -43,6 +43,12 @@ namespace UnityEngine
             Engine.objects.Add(this);
         }
 
+        // The first active GameObject of that name
+        public static GameObject Find(string name)
+        {
+            return Engine.objects.Find(go => go.name == name && go.activeInHierarchy);
+        }
+
         public bool activeInHierarchy
         {
             get { return activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
