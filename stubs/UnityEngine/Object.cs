@@ -19,10 +19,7 @@ namespace UnityEngine
         {
             GameObject copy = Engine.Copy(original, null);
             copy.name = original.name + "(Clone)";
-            if (original.activeSelf)
-            {
-                copy.SetActive(true);
-            }
+            copy.SetActive(original.activeSelf);
             return copy;
         }
     }

@@ -13,11 +13,13 @@ namespace Constraction
         void Update()
         {
             bool isOpen = VehicleController.movingPartStates.ContainsKey(scoopPartName) && VehicleController.movingPartStates[scoopPartName];
-            Task task = MainController.instance.GetController<MissionController>().currentMission.currentTask;
-
-            if (isOpen && !wasOpen && scoopOverTruck && task is TaskFill)
+            if (isOpen && !wasOpen && scoopOverTruck)
             {
-                (task as TaskFill).container.TurnOnNext();
+                Task task = MainController.instance.GetController<MissionController>().currentMission.currentTask;
+                if (task is TaskFill)
+                {
+                    (task as TaskFill).container.TurnOnNext();
+                }
             }
             wasOpen = isOpen;
         }
