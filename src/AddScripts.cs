@@ -22,7 +22,7 @@ public class AddScripts : MonoBehaviour
                     if (searchLetter == -1) {
                         searchLetter = newmesh.name.Length;
                     }
-                    if (meshFilters[i].name.Contains(Regex.Match(newmesh.name, @"[A-Za-z]").Value))
+                    if (meshFilters[i].name.Contains(Regex.Match(newmesh.name, @"[A-Za-z]+").Value))
                     {
                         meshFilters[i].mesh = newmesh;
                         if (!meshFilters[i].GetComponent<MeshCollider>())

@@ -38,7 +38,7 @@ public class Train : MonoBehaviour
             foreach (Rigidbody item in carriages)
             {
                 item.AddForce(Vector3.forward * speed, ForceMode.Impulse);
-                if (counter == 10)
+                if (counter == 0)
                 {
                     item.AddForce(Vector3.down, ForceMode.Impulse);
                 }

@@ -358,7 +358,7 @@ public class Piston
 
             if (updatePistonSize)
             {
-                float length = Mathf.Abs(pos1.position.x - pos2.position.x);
+                float length = (pos1.position - pos2.position).magnitude;
                 part.localScale = new Vector3(length, part.localScale.y, part.localScale.z);
                 part.position = (pos1.position + pos2.position) / 2;
             }

@@ -79,7 +79,7 @@ namespace Constraction.Tests
             MeshFilter wall = Part(game, "Wall_01", tool, true);
             MeshFilter roof = Part(game, "Roof", tool, true);
             MeshFilter glass = Part(game, "Glass", tool, false);
-            tool.newMeshes = new[] { new Mesh { name = "Wall broken" } };
+            tool.newMeshes = new[] { new Mesh { name = "Wall broken" }, new Mesh { name = "Rail broken" } };
             game.Load();
             tool.ChangeMesh();
 

@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
 using CnControls;
 using Constraction;
 using UnityEngine;
@@ -114,14 +116,23 @@ namespace Constraction.Tests
             Game game = new Game(CarType.PileDriver);
             TaskDrill drill = game.Task<TaskDrill>();
             drill.hole = Hole(game);
+            game.Task<TaskFillHole>().hole = drill.hole;
             game.Load();
             Assert.True(drill.hole.holeIndicator.gameObject.activeSelf);
             Assert.Same(drill.hole.transform, NavigationArrow.Instance.targetPos);
 
             Game.Enter(drill.hole.drillZone, game.Body("Drill"));
-            Assert.True(game.Shows<ScreenVictory>());
+            Assert.IsType<TaskFillHole>(game.current);
             Assert.False(drill.hole.holeIndicator.gameObject.activeSelf);
             Assert.True(drill.hole.blackHole.gameObject.activeSelf);
+
+            // the drainer passes the drill zone on its way into the hole
+            TextWriter output = Console.Out;
+            StringWriter log = new StringWriter();
+            Console.SetOut(log);
+            Game.Enter(drill.hole.drillZone, game.Body("Drainer"));
+            Console.SetOut(output);
+            Assert.DoesNotContain("Error", log.ToString());
         }
 
         [Fact]
@@ -293,6 +304,7 @@ namespace Constraction.Tests
         public void LevellingEveryGroundFinishesTheTask()
         {
             Game game = new Game();
+            game.Task<TaskLookAt>().time = 1;
             TaskSmooth smooth = game.Task<TaskSmooth>();
             smooth.groundToSmooth = new List<GroundSmooth>();
             for (int i = 0; i < 2; i++)
@@ -310,18 +322,20 @@ namespace Constraction.Tests
             GroundSmooth first = smooth.groundToSmooth[0], second = smooth.groundToSmooth[1];
             game.Load();
 
+            // levelled while the site is still shown: it counts once the task starts
+            Vector3[] flat = second.GetComponent<MeshFilter>().sharedMesh.vertices;
+            flat[45].y = flat[60].y = flat[85].y = -1;
+            game.Play(1.5f);
+            Assert.Equal(1, smooth.repeatAmount);
+            Assert.False(second.correctZone.gameObject.activeSelf);
             Vector3[] level = first.GetComponent<MeshFilter>().sharedMesh.vertices;
             level[45].y = level[60].y = -1;
             game.Play(1);
-            Assert.Equal(2, smooth.repeatAmount);
+            Assert.Equal(1, smooth.repeatAmount);
             level[85].y = -1;
             game.Play(1);
-            Assert.Equal(1, smooth.repeatAmount);
-            Assert.False(first.correctZone.gameObject.activeSelf);
-            Vector3[] flat = second.GetComponent<MeshFilter>().sharedMesh.vertices;
-            flat[45].y = flat[60].y = flat[85].y = -1;
-            game.Play(1);
             Assert.True(game.Shows<ScreenVictory>());
+            Assert.False(first.correctZone.gameObject.activeSelf);
         }
 
         // A dump truck whose body, on the right joystick, is lowered from 5 degrees

@@ -88,16 +88,16 @@ namespace Constraction.Tests
             Piston piston = new Piston { part = game.Add("Piston", game.car).transform, updatePistonSize = true };
             piston.pos1 = game.Add("Base", game.car).transform;
             piston.pos2 = game.Add("Rod", game.car).transform;
-            piston.pos2.position = new Vector3(4, 0, 0);
+            piston.pos2.position = new Vector3(3, 4, 0);
             LineRenderer line = game.Add<LineRenderer>("Hose", game.car);
             piston.activePistonParts = new List<ActivePistonPart> { new ActivePistonPart { line = line, pos1 = piston.pos1, pos2 = piston.pos2 } };
             Vehicle(game).pistons = new List<Piston> { piston };
             game.Load();
 
-            Assert.Equal(4, piston.part.localScale.x);
-            Assert.True(Game.Near(new Vector3(2, 0, 0), piston.part.position));
-            Assert.True(Game.Near(Vector3.right, piston.part.rotation * Vector3.forward));
-            Assert.True(Game.Near(new Vector3(4, 0, 0), line.GetPosition(1)));
+            Assert.Equal(5, piston.part.localScale.x, 3);
+            Assert.True(Game.Near(new Vector3(1.5f, 2, 0), piston.part.position));
+            Assert.True(Game.Near(new Vector3(0.6f, 0.8f, 0), piston.part.rotation * Vector3.forward));
+            Assert.True(Game.Near(new Vector3(3, 4, 0), line.GetPosition(1)));
         }
 
         [Fact]
@@ -155,6 +155,7 @@ namespace Constraction.Tests
             Assert.Equal(5, train.train.velocity.z, 3);
             Assert.Equal(-5, train.train.velocity.y, 3);
             Assert.Equal(2.5f, train.carriages[0].velocity.z, 3);
+            Assert.Equal(-0.5f, train.carriages[0].velocity.y, 3);
             game.Play(2.5f);
             Assert.False(train.horn.isPlaying);
             game.Play(1.2f);

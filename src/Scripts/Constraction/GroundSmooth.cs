@@ -19,7 +19,7 @@ public class GroundSmooth : MonoBehaviour
     {
         WaitForSeconds time = new WaitForSeconds(0.5f);
 
-        while (!isSmooth)
+        while (true)
         {
             yield return time;
 
