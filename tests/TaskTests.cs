@@ -289,7 +289,7 @@ namespace Constraction.Tests
             move.rocks = new List<Transform> { rock1.transform, rock2.transform };
             move.minAmount = 2;
             EnterMoveZone zone = game.Add<EnterMoveZone>("Pit");
-            zone.tagBiba = "Rock";
+            zone.rockTag = "Rock";
             game.Load();
 
             Game.Enter(zone, rock1);

@@ -169,6 +169,16 @@ namespace UnityEngine
     }
 }
 
+namespace UnityEngine.Serialization
+{
+    public class FormerlySerializedAsAttribute : System.Attribute
+    {
+        public FormerlySerializedAsAttribute(string oldName)
+        {
+        }
+    }
+}
+
 namespace UnityEngine.UI
 {
     public class Text : MonoBehaviour

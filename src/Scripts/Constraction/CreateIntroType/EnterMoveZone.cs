@@ -1,11 +1,13 @@
 using UnityEngine;
 using System.Collections.Generic;
+using UnityEngine.Serialization;
 
 namespace Constraction
 {
     public class EnterMoveZone : MonoBehaviour
     {
-        public string tagBiba;
+        [FormerlySerializedAs("tagBiba")]
+        public string rockTag;
 
         public void OnTriggerEnter(Collider collider)
         {
@@ -13,15 +15,15 @@ namespace Constraction
             Debug.Log(1);
             if(task is TaskMoveInside)
             {
-                TaskMoveInside task2 = task as TaskMoveInside;
+                TaskMoveInside moveInside = task as TaskMoveInside;
                 Debug.Log(2);
-                if(task2.rocks.Contains(collider.transform) &&  collider.CompareTag(tagBiba))
+                if(moveInside.rocks.Contains(collider.transform) &&  collider.CompareTag(rockTag))
                 {
                     Debug.Log(3);
-                    task2.rocks.Remove(collider.transform);
-                    task2.minAmount--;
+                    moveInside.rocks.Remove(collider.transform);
+                    moveInside.minAmount--;
 
-                    if(task2.minAmount == 0)
+                    if(moveInside.minAmount == 0)
                     {
                         Debug.Log(4);
                         task.Progress();
