@@ -23,17 +23,17 @@ namespace Constraction
             //если подзадачи еще не подгружены, то подгружаем
             if (tasks.Count == 0)
             {
-                tasks = new List<Task>((transform.GetComponentsInChildren<Task>()));
+                tasks = new List<Task>(transform.GetComponentsInChildren<Task>());
             }
 
             //если миссия только начинается, то производится первоначальная настройка
             if (currentTaskId == 0)
             {
-                var ppp = GetComponent<SetPartStartPos>();
-                Debug.Log("Biba: " + ppp);
-                if (ppp != null)
+                var partStartPos = GetComponent<SetPartStartPos>();
+                Debug.Log("Part start position: " + partStartPos);
+                if (partStartPos != null)
                 {
-                    ppp.Init();
+                    partStartPos.Init();
                 }
 
                 //если задание не имеет имени, то оно назначилось порядковым номером
