@@ -34,11 +34,11 @@ public class GroundSmooth : MonoBehaviour
                 isSmooth = false;
             }
 
-            Task currerntTask = MainController.instance.GetController<MissionController>().currentMission.currentTask;
-            if (isSmooth && currerntTask is TaskSmooth && (currerntTask as TaskSmooth).groundToSmooth.Contains(this))
+            Task currentTask = MainController.instance.GetController<MissionController>().currentMission.currentTask;
+            if (isSmooth && currentTask is TaskSmooth && (currentTask as TaskSmooth).groundToSmooth.Contains(this))
             {
-                currerntTask.Progress();
-                (currerntTask as TaskSmooth).groundToSmooth.Remove(this);
+                currentTask.Progress();
+                (currentTask as TaskSmooth).groundToSmooth.Remove(this);
                 correctZone.gameObject.SetActive(false);
             }
 
