@@ -83,13 +83,13 @@ public class MovingPartInSpace
         }
     }
 
-    void FixPosition(Vector3 currentPos, Vector3 minPos, Vector3 maxPos, Axis pos, Transform part)
+    void FixPosition(Vector3 currentPos, Vector3 minPos, Vector3 maxPos, Axis axis, Transform part)
     {
         temp.x = currentPos.x;
         temp.y = currentPos.y;
         temp.z = currentPos.z;
 
-        switch (pos)
+        switch (axis)
         {
             case Axis.xAxis:
                 if (currentPos.x < minPos.x)
@@ -178,7 +178,6 @@ public class MovingPart
         float angleMin = 0;
         float angleMax = 0;
         float precise = 0.5f;
-        float deger = Mathf.DeltaAngle(maxAngle, minAngle);
         if (axisValue != 0f)
         {
             if (axisValue >= precise || axisValue <= -precise)
