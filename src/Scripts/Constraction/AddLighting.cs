@@ -18,7 +18,7 @@ public class AddLighting : MonoBehaviour
             {
                 d.isQuestTarget = true;
 
-                var go = Instantiate(Lighting) as GameObject;
+                var go = Instantiate(Lighting);
                 go.transform.SetParent(d.transform);
                 go.transform.localPosition = Vector3.zero;
                 go.transform.localRotation = rot;

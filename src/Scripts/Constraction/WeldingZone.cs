@@ -52,7 +52,6 @@ namespace Constraction
         {
             if (MainController.instance.GetController<MissionController>().currentMission.currentTask is TaskWelding)
             {
-                TaskWelding currentTask = MainController.instance.GetController<MissionController>().currentMission.currentTask as TaskWelding;
                 timeToWeld = false;
                 yield return new WaitForSeconds(1f);
                 timeToWeld = true;
