@@ -12,7 +12,7 @@ namespace Constraction
             Debug.Log("Tag enter to hole: " + col.tag);
             Debug.Log("col.CompareTag(tag): " + col.CompareTag(tag));
             Debug.Log("currentTask is TaskDrill: " + (currentTask is TaskDrill));
-            Debug.Log("(currentTask as TaskDrill).hole.fillZone.Equals(this): " + (currentTask as TaskDrill)?.hole.drillZone.Equals(this));
+            Debug.Log("(currentTask as TaskDrill).hole.drillZone.Equals(this): " + (currentTask as TaskDrill)?.hole.drillZone.Equals(this));
             if (col.CompareTag(tag) && currentTask is TaskDrill && (currentTask as TaskDrill).hole.drillZone.Equals(this))
             {
                 currentTask.Progress();
