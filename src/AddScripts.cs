@@ -79,10 +79,10 @@ public class AddScripts : MonoBehaviour
             {
                 var result = Regex.Match(collider.name, "[A-Za-z]+").ToString();
                 Debug.Log(result);
-                bool b = mesh.name.Contains(result);
-                Debug.LogFormat("collider.name == mesh.name {0} == {1} is {2}", collider.name, mesh.name, b);
+                bool isMatch = mesh.name.Contains(result);
+                Debug.LogFormat("collider.name == mesh.name {0} == {1} is {2}", collider.name, mesh.name, isMatch);
 
-                if (b)
+                if (isMatch)
                 {
                     Debug.LogFormat("<b>set<\b>");
                     collider.sharedMesh = mesh;
